@@ -116,6 +116,8 @@ public class UIController : MonoBehaviour {
 
     public void HideShootingControls()
     {
+        shootBtn.SetActive(false);
+        jumpBtn.SetActive(false);
     }
 
     public void ShowFightingControls()
