@@ -22,7 +22,7 @@ public static class Program
 	{
 		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		float seconds;
-		if (words.Length >= 3 && words[0] == "click")
+		if (words.Length >= 3 && words[0] == "click" && words.Skip(3).All(w => float.TryParse(w, out seconds)))
 			Click(words[1], words[2], words.Skip(3).ToArray());
 		else if (line.Trim() == "key escape")
 			Engine.Press(KeyCode.Escape);
@@ -49,11 +49,16 @@ public static class Program
 		}
 		for (Transform t = target.transform; t != null; t = t.parent)
 			foreach (MonoBehaviour script in t.gameObject.components.OfType<MonoBehaviour>()) {
-				MethodInfo method = script.GetType().GetMethod(methodName);
-				if (method == null || method.GetParameters().Length != numbers.Length) continue;
+				MethodInfo method = script.GetType().GetMethods().FirstOrDefault(m => m.Name == methodName && !m.ContainsGenericParameters
+					&& m.GetParameters().Length == numbers.Length && m.GetParameters().All(p => p.ParameterType.IsPrimitive));
+				if (method == null) continue;
 				object[] args = method.GetParameters().Select((p, i) => Convert.ChangeType(float.Parse(numbers[i]), p.ParameterType)).ToArray();
-				object result = method.Invoke(script, args);
-				if (method.ReturnType != typeof(void)) Console.WriteLine(result);
+				try {
+					object result = method.Invoke(script, args);
+					if (method.ReturnType != typeof(void)) Console.WriteLine(result);
+				} catch (TargetInvocationException e) {
+					Console.WriteLine("Exception: " + e.InnerException.Message);
+				}
 				return;
 			}
 		Console.WriteLine("no script on " + objectName + " or its parents has " + methodName + " for " + numbers.Length + " numbers");
