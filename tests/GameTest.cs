@@ -30,6 +30,14 @@ public abstract class GameTest
 		foreach (string line in lines) Program.Run(line);
 	}
 
+	// The scene that the command, typed in the given scene, loads once its click sound is over.
+	protected static string LoadedAfter(string scene, string command)
+	{
+		Start(scene);
+		Type(command, "wait 0.2");
+		return Application.loadedLevelName;
+	}
+
 	protected static GameObject Find(string name) { return Engine.Find(name); }
 	protected static bool Shown(string name) { return Find(name) != null; }
 	protected static T Get<T>(string name) where T : Component { return Find(name).GetComponent<T>(); }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class StoreTests : GameTest
+public class StoreAndLevelSelectTests : GameTest
 {
 	[Fact]
 	public void StoreStartShowsCoinsAndTheSavedStick()
@@ -99,15 +99,9 @@ public class StoreTests : GameTest
 	[Fact]
 	public void StoreBackAndEscapeGoToTheMenuAndNextToLevels()
 	{
-		Start("StoreScene");
-		Type("click Store BackPressed", "wait 0.2");
-		Assert.Equal("MainMenu", Application.loadedLevelName);
-		Start("StoreScene");
-		Type("key escape", "wait 0.2");
-		Assert.Equal("MainMenu", Application.loadedLevelName);
-		Start("StoreScene");
-		Type("click Store NextPressed", "wait 0.2");
-		Assert.Equal("LevelSelection", Application.loadedLevelName);
+		Assert.Equal("MainMenu", LoadedAfter("StoreScene", "click Store BackPressed"));
+		Assert.Equal("MainMenu", LoadedAfter("StoreScene", "key escape"));
+		Assert.Equal("LevelSelection", LoadedAfter("StoreScene", "click Store NextPressed"));
 	}
 
 	[Fact]
@@ -130,12 +124,8 @@ public class StoreTests : GameTest
 		Assert.Equal(1, Logged("AdMob interstitial shown"));
 		Type("wait 0.2");
 		Assert.Equal("OfficeRevengeScene", Application.loadedLevelName);
-		Start("LevelSelection");
-		Type("key escape", "wait 0.2");
-		Assert.Equal("StoreScene", Application.loadedLevelName);
-		Start("LevelSelection");
-		Type("click LevelSelect BackClicked", "wait 0.2");
-		Assert.Equal("StoreScene", Application.loadedLevelName);
+		Assert.Equal("StoreScene", LoadedAfter("LevelSelection", "key escape"));
+		Assert.Equal("StoreScene", LoadedAfter("LevelSelection", "click LevelSelect BackClicked"));
 	}
 
 	[Fact]
