@@ -57,7 +57,7 @@ public static class Program
 					object result = method.Invoke(script, args);
 					if (method.ReturnType != typeof(void)) Console.WriteLine(result);
 				} catch (TargetInvocationException e) {
-					Console.WriteLine("Exception: " + e.InnerException.Message);
+					Engine.Write("Exception: " + e.InnerException.Message);
 				}
 				return;
 			}

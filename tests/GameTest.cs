@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -7,13 +8,19 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test starts from a fresh engine, fresh saves and a fresh GameController, with the example's scenes.
-public abstract class GameTest
+public abstract class GameTest : IDisposable
 {
 	protected GameTest()
 	{
 		Engine.Reset();
 		typeof(Singleton<GameController>).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Scenes.Register();
+	}
+
+	// No script may throw, nor any message or scene go astray, in any test.
+	public void Dispose()
+	{
+		Assert.DoesNotContain(Engine.log, l => l.StartsWith("Exception") || l.StartsWith("Error"));
 	}
 
 	protected static GameController Game { get { return Singleton<GameController>.Instance; } }
