@@ -113,9 +113,8 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		bool isEnabled = true;
 		internal bool awoken, started;
-		public bool enabled { get { return isEnabled; } set { isEnabled = value; } }
+		public bool enabled { get; set; } = true;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -285,9 +284,8 @@ namespace UnityEngine
 			keysPressed = new HashSet<KeyCode>();
 			Time.deltaTime = frameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
-			List<Behaviour> live = Live();
-			foreach (Behaviour b in live.Where(b => !b.awoken)) { b.awoken = true; Send(b, "Awake"); }
-			foreach (Behaviour b in Live().Where(b => b.enabled && !b.started)) { b.started = true; Send(b, "Start"); }
+			foreach (Behaviour b in Live().Where(b => !b.awoken)) { b.awoken = true; Send(b, "Awake"); }
+			foreach (Behaviour b in Live().Where(b => !b.started)) { b.started = true; Send(b, "Start"); }
 			foreach (Behaviour b in Live().Where(b => b.started)) Send(b, "Update");
 			foreach (Routine r in routines.ToList())
 				if (routines.Contains(r) && r.frame < frame && r.due <= Time.time) Step(r);
