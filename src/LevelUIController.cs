@@ -87,7 +87,8 @@ public class LevelUIController : MonoBehaviour
 
 		if (googlePlayConn != null) {
 			googlePlayConn.SendMessage("HideBanner");
-			googlePlayConn.SendMessage("ShowInterstitial");
+			if (PlayerPrefs.GetInt("AddsBought",0) == 0)
+				googlePlayConn.SendMessage("ShowInterstitial");
 		}
 
 		StartCoroutine(waitforSound(2));

@@ -174,7 +174,7 @@ public class MainMenuUiController : MonoBehaviour
 		
 		GameObject googlePlayConn = GameObject.FindGameObjectWithTag ("Admob");
 		
-	if(googlePlayConn != null){
+	if(googlePlayConn != null && PlayerPrefs.GetInt("AddsBought",0) == 0){
 			googlePlayConn.SendMessage("ShowInterstitial");
 		
 		}

@@ -43,8 +43,10 @@ public class StoreUIController : MonoBehaviour {
 			audio.Play ();
 		}
 
-		// An interstitial is requested every time the store opens.
-		HZInterstitialAd.show();
+		// An interstitial is requested every time the store opens, unless ads were bought.
+		if (PlayerPrefs.GetInt("AddsBought",0) == 0) {
+			HZInterstitialAd.show();
+		}
 
 		DisableAllSticks();
 		sticks[currentStickIndex].SetActive(true);

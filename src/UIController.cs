@@ -355,7 +355,8 @@ public class UIController : MonoBehaviour {
         // during the pause.
         resetAllControls();
 
-        HZInterstitialAd.show("default");
+        if (PlayerPrefs.GetInt("AddsBought", 0) == 0)
+            HZInterstitialAd.show("default");
 
 
         Time.timeScale = 0;

@@ -95,6 +95,13 @@ public class MenuTests : GameTest
 		Assert.Equal(1, PlayerPrefs.GetInt("AddsBought"));
 		Assert.False(Shown("RemoveAdsButton"));
 		Assert.Equal(0, Logged("AdMob banner shown"));
+		// Nor an interstitial: not at the quit dialog, the store, a level's start or a pause.
+		Type("click MainMenu CrossPressed");
+		Start("StoreScene");
+		Start("LevelSelection");
+		Type("click Level1 LevelClicked 1", "wait 3", "key escape");
+		Assert.True(Shown("PauseUI"));
+		Assert.DoesNotContain(Engine.log, l => l.Contains("interstitial"));
 	}
 
 	[Fact]
