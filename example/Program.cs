@@ -53,12 +53,8 @@ public static class Program
 					&& m.GetParameters().Length == numbers.Length && m.GetParameters().All(p => p.ParameterType.IsPrimitive));
 				if (method == null) continue;
 				object[] args = method.GetParameters().Select((p, i) => Convert.ChangeType(float.Parse(numbers[i]), p.ParameterType)).ToArray();
-				try {
-					object result = method.Invoke(script, args);
-					if (method.ReturnType != typeof(void)) Console.WriteLine(result);
-				} catch (TargetInvocationException e) {
-					Engine.Write("Exception: " + e.InnerException.Message);
-				}
+				object result = Engine.Call(script, method, args);
+				if (result != null) Console.WriteLine(result);
 				return;
 			}
 		Console.WriteLine("no script on " + objectName + " or its parents has " + methodName + " for " + numbers.Length + " numbers");

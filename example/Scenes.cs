@@ -189,8 +189,6 @@ public static class Scenes
 		GameObject car = Obj("Car");
 		ui.carCamera = Add<Camera>("CarCamera", car);
 		Add<WeaponController>("CarGun", car);
-		GameSceneController level = Add<GameSceneController>("GameScene");
-		level.levelTime = 90;
-		level.healthPerPack = 25;
+		Add<GameSceneController>("GameScene");
 	}
 }

@@ -301,7 +301,7 @@ namespace UnityEngine
 
 		static List<Behaviour> Live()
 		{
-			return objects.Where(g => !g.dead && g.activeInHierarchy).SelectMany(g => g.components.OfType<Behaviour>()).Where(b => b.enabled).ToList();
+			return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Behaviour>()).Where(b => b.enabled).ToList();
 		}
 
 		static void DestroyNow(GameObject g)
@@ -347,7 +347,7 @@ namespace UnityEngine
 		}
 
 		// As in Unity, an exception in a script is logged and the frame goes on.
-		internal static object Call(object target, MethodInfo m, object[] args)
+		public static object Call(object target, MethodInfo m, object[] args)
 		{
 			try {
 				return m.Invoke(target, args);
