@@ -83,12 +83,12 @@ public class LevelUIController : MonoBehaviour
 	}
 	
 	public void startClicked(){
-		GameObject googlePlayConn = GameObject.FindGameObjectWithTag ("Admob");
+		GameObject admob = GameObject.FindGameObjectWithTag ("Admob");
 
-		if (googlePlayConn != null) {
-			googlePlayConn.SendMessage("HideBanner");
+		if (admob != null) {
+			admob.SendMessage("HideBanner");
 			if (PlayerPrefs.GetInt("AddsBought",0) == 0)
-				googlePlayConn.SendMessage("ShowInterstitial");
+				admob.SendMessage("ShowInterstitial");
 		}
 
 		StartCoroutine(waitforSound(2));

@@ -126,11 +126,11 @@ public class MainMenuUiController : MonoBehaviour
 	}
 	
 	void showBanner(){
-		GameObject googlePlayConn = GameObject.FindGameObjectWithTag ("Admob");
+		GameObject admob = GameObject.FindGameObjectWithTag ("Admob");
 		int AddsBought = PlayerPrefs.GetInt("AddsBought",0);
 
-		if (googlePlayConn != null && AddsBought == 0) {
-			googlePlayConn.SendMessage("ShowBanner");
+		if (admob != null && AddsBought == 0) {
+			admob.SendMessage("ShowBanner");
 			
 		}
 						
@@ -172,10 +172,10 @@ public class MainMenuUiController : MonoBehaviour
 		if(Constants.isSoundOn())
 			audio.PlayOneShot(clickClip,1.0f);
 		
-		GameObject googlePlayConn = GameObject.FindGameObjectWithTag ("Admob");
+		GameObject admob = GameObject.FindGameObjectWithTag ("Admob");
 		
-	if(googlePlayConn != null && PlayerPrefs.GetInt("AddsBought",0) == 0){
-			googlePlayConn.SendMessage("ShowInterstitial");
+	if(admob != null && PlayerPrefs.GetInt("AddsBought",0) == 0){
+			admob.SendMessage("ShowInterstitial");
 		
 		}
 		GameObject createdQuit = (GameObject)Instantiate(Resources.Load("QuitUI"));
