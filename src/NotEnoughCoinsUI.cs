@@ -35,9 +35,9 @@ public class NotEnoughCoinsUI : MonoBehaviour {
 
 	private void ShowCongratsUI() {
 		// The store label reads the saved total, so this runs only after the reward is written.
-		StoreUIController stroreController = GameObject.FindObjectOfType<StoreUIController>();
-		if (stroreController != null) {
-			stroreController.CallFromCongrats();
+		StoreUIController storeController = GameObject.FindObjectOfType<StoreUIController>();
+		if (storeController != null) {
+			storeController.CallFromCongrats();
 		}
 
 
