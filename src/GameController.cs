@@ -6,8 +6,8 @@ public class GameController
 	public int SelectedMission = 1;
 	public int SelectedLevel = 1;
 	public int videoWatchedTimes;
-	public bool canTakeffect;
-	public GameSceneController gameSceneContoller;
+	public bool canTakeEffect;
+	public GameSceneController gameSceneController;
 
 	public int getUnlockedMissions(){
 		return PlayerPrefs.GetInt("UnlockedMissions", 1);

@@ -12,7 +12,7 @@ public class GameSceneController : MonoBehaviour {
 	bool clockRunning;
 
 	void Awake(){
-		Singleton<GameController>.Instance.gameSceneContoller = this;
+		Singleton<GameController>.Instance.gameSceneController = this;
 	}
 
 	void Start(){

@@ -105,7 +105,7 @@ public class UIController : MonoBehaviour {
         heroJoyStickTexture.SetActive(true);
         heroController.SendMessage("OnMap");
 
-        Singleton<GameController>.Instance.gameSceneContoller.startGame();
+        Singleton<GameController>.Instance.gameSceneController.startGame();
     }
 
     public void ShowShootingControls()
@@ -175,7 +175,7 @@ public class UIController : MonoBehaviour {
         int chealth=PlayerPrefs.GetInt("HealthCounts", 1);
         if (chealth > 0)
         {
-            Singleton<GameController>.Instance.gameSceneContoller.healthCollectedIncrement();
+            Singleton<GameController>.Instance.gameSceneController.healthCollectedIncrement();
             chealth--;
             PlayerPrefs.SetInt("HealthCounts",chealth);
             healthCollected.text = chealth + "";
@@ -212,23 +212,23 @@ public class UIController : MonoBehaviour {
     public void PunchPressedDown()
     {
         heroController.PunchPressedDown();
-        Singleton<GameController>.Instance.canTakeffect = true;
+        Singleton<GameController>.Instance.canTakeEffect = true;
         // Cancels a reset still pending from an earlier release, so a quick re-press keeps
-        // canTakeffect true while the button is held.
+        // canTakeEffect true while the button is held.
         CancelInvoke("setEffectFalse");
     }
 
     public void PunchPressedUp()
     {
         heroController.PunchPressedUp();
-        // canTakeffect stays true for 0.7 s of scaled time after release. While paused that delay
+        // canTakeEffect stays true for 0.7 s of scaled time after release. While paused that delay
         // does not advance.
         Invoke("setEffectFalse", 0.7f);
     }
 
     void setEffectFalse()
     {
-        Singleton<GameController>.Instance.canTakeffect = false;
+        Singleton<GameController>.Instance.canTakeEffect = false;
     }
 
     public void kickPressedDown()

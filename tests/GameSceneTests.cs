@@ -40,19 +40,19 @@ public class GameSceneTests : GameTest
 		Engine.touchCount = 2;
 		Type("click HUD TouchPressedDown", "click HUD JumpPressedDown", "click HUD kickPressedDown", "click HUD PunchPressedDown");
 		Assert.Equal(1, Singleton<TouchManager>.Instance.touchIndex);
-		Assert.True(Hero.touching && Hero.jumping && Hero.kicking && Hero.punching && Game.canTakeffect);
+		Assert.True(Hero.touching && Hero.jumping && Hero.kicking && Hero.punching && Game.canTakeEffect);
 		Type("click HUD TouchPressedUp", "click HUD JumpPressedUp", "click HUD kickPressedUp", "click HUD PunchPressedUp");
 		Assert.Equal(-1, Singleton<TouchManager>.Instance.touchIndex);
 		Assert.False(Hero.touching || Hero.jumping || Hero.kicking || Hero.punching);
 		Engine.Run(0.5f);
 		Type("click HUD PunchPressedDown");
 		Engine.Run(0.5f);
-		Assert.True(Game.canTakeffect);
+		Assert.True(Game.canTakeEffect);
 		Type("click HUD PunchPressedUp");
 		Engine.Run(0.6f);
-		Assert.True(Game.canTakeffect);
+		Assert.True(Game.canTakeEffect);
 		Engine.Run(0.2f);
-		Assert.False(Game.canTakeffect);
+		Assert.False(Game.canTakeEffect);
 	}
 
 	[Fact]
