@@ -58,8 +58,7 @@ public class UIController : MonoBehaviour {
         weaponController = FindObjectOfType<WeaponController>();
 
         btnPressTime = Time.time;
-        int hc=PlayerPrefs.GetInt("HealthCounts", 1);
-        healthCollected.text=hc+"";
+        healthCollected.text=PlayerPrefs.GetInt("HealthCounts", 1)+"";
         HeyzapAds.start ("YOUR_HEYZAP_PUBLISHER_ID", HeyzapAds.FLAG_NO_OPTIONS);
         HZIncentivizedAd.fetch("default");
     }
@@ -172,13 +171,13 @@ public class UIController : MonoBehaviour {
       
         // A missing key counts as 1, so a player with no saved value starts with one health pack.
         // The count never goes below 0.
-        int chealth=PlayerPrefs.GetInt("HealthCounts", 1);
-        if (chealth > 0)
+        int healthCount=PlayerPrefs.GetInt("HealthCounts", 1);
+        if (healthCount > 0)
         {
             Singleton<GameController>.Instance.gameSceneController.healthCollectedIncrement();
-            chealth--;
-            PlayerPrefs.SetInt("HealthCounts",chealth);
-            healthCollected.text = chealth + "";
+            healthCount--;
+            PlayerPrefs.SetInt("HealthCounts",healthCount);
+            healthCollected.text = healthCount + "";
             if (Constants.isSoundOn())
                 audio.PlayOneShot(healtClip,1f);
         }
