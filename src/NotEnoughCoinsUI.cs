@@ -43,7 +43,7 @@ public class NotEnoughCoinsUI : MonoBehaviour {
 
 		GameObject congratulationsGO = Instantiate(Resources.Load("CongratsUI")) as GameObject;
 		// Parented to this popup's parent, so the panel outlives the Destroy that follows.
-		congratulationsGO.transform.parent = transform.parent.transform;
+		congratulationsGO.transform.parent = transform.parent;
 		congratulationsGO.transform.localPosition = new Vector3(0,0,0);
 		congratulationsGO.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
 

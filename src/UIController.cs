@@ -419,7 +419,7 @@ public class UIController : MonoBehaviour {
 
     public Vector3 GetScreenPointsOfAim()
     {
-       return uiCamera.camera.WorldToScreenPoint(crossAimForGun.transform.position);
+       return uiCamera.WorldToScreenPoint(crossAimForGun.transform.position);
     }
 
 
